@@ -200,5 +200,8 @@ public class GameTests
         var dead = Run("wait 10");
         Assert.Contains(" dead ", dead);
         Assert.Equal(dead, Run("wait 80"));
+        Run("wait 20");
+        Object.FindObjectOfType<GameModeTimeTrail>().levelTimer = 0;
+        Assert.Contains(" dead ", Run("wait 2"));
     }
 }

@@ -17,7 +17,7 @@ public class GameModeTimeTrail : MonoBehaviour {
         {   
             //Se disminuye el timer
                 levelTimer -= Time.deltaTime;
-        }else if(manager.isGameOver && control && manager.isLevelFinished)
+        }else if(levelTimer <= 0 && control && !manager.isGameOver && !manager.isLevelFinished)
         {
             control = false;
             manager.player.Die();
