@@ -46,7 +46,7 @@ public class GameManager : MonoBehaviour
             }else{
                 lives--;
                 isGameOver = true;
-                livesText.text = "x" + 0.ToString();
+                livesText.text = "x0";
             }          
             
         }

@@ -57,7 +57,7 @@ public class PlayerController : MonoBehaviour
             if (isalive == true &&  PlayerMovement.m_Grounded == true)
             {
                 //Cambio de velocidad de la animación dependiendo del valor absoluto del valor que reciba del input (deteccion de si el control es un joystick)
-                animator.speed = 1.0f* System.Math.Abs(horizontalinput);
+                animator.speed = System.Math.Abs(horizontalinput);
             }
             //Enviamos la variable necesaria al animator para la animación walk
             animator.SetBool("move", true);
